@@ -159,7 +159,7 @@ public class MenuScreen : MonoBehaviour {
 
         logoBackground.gameObject.SetActive(false);
 
-        subgame.PlayMusic(fadeAndLoop:true);
+        subgame.PlayMusic(play: true);
 
         if (subgame.ambientSound != string.Empty) {
             subgame.audioController.Play2D(subgame.ambientSound, 1.0f, 1.0f, true);
