@@ -14,6 +14,7 @@ namespace StandIn
     public static class Engine
     {
         public static TextWriter Out = Console.Out;
+        // Raised once a frame after Start, before Update: where the stand-ins hand out their replies.
         public static event Action OnFrame;
         public static int screenWidth = 1080, screenHeight = 1920;
         public static bool pointerOverUI;
@@ -85,7 +86,6 @@ namespace StandIn
             Time.deltaTime = 1f / 60f * Time.timeScale;
             Time.time += Time.deltaTime;
             Input.BeginFrame();
-            Guard(() => OnFrame?.Invoke());
             Guard(Physics.Step);
             if (Input.GetMouseButtonDown(0) && !pointerOverUI)
             {
@@ -94,6 +94,7 @@ namespace StandIn
             }
             var scripts = Scripts();
             foreach (var s in scripts) if (s.on && !s.started && !s.destroyed) { s.started = true; Call(s, "Start"); }
+            Guard(() => OnFrame?.Invoke());
             foreach (var s in scripts) if (s.on && s.started && !s.destroyed) Call(s, "Update");
             foreach (var r in routines.ToArray())
                 if (routines.Contains(r) && frameCount >= r.resumeFrame && Time.time + 1e-4f >= r.waitUntil) Advance(r);

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Host
+{
+    static class SelfieGame
+    {
+        public static Subgame Build(Shared s) => s.holder.Add<SelfieSubgame>();
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace Host
+{
+    // The wrestler's and yolo's code only starts a round and shows the score: each has its player and nothing more.
+    static class WrestlerGame
+    {
+        public static Subgame Build(Shared s)
+        {
+            var subgame = s.holder.Add<WrestlerSubgame>();
+            subgame.baseColor = new Color(0.9f, 0.6f, 0.1f);
+            subgame.gameAudioClips = Make.Sounds("wrestler-ambient");
+            subgame.ambientSound = "wrestler-ambient";
+            Make.Obj("Wrestler", s.gameRoot).Add<Wrestler>();
+            return subgame;
+        }
+    }
+
+    static class YoloGame
+    {
+        public static Subgame Build(Shared s)
+        {
+            var subgame = s.holder.Add<YoloSubgame>();
+            subgame.baseColor = new Color(0.3f, 0.8f, 0.9f);
+            subgame.gameAudioClips = Make.Sounds("yolo-ambient");
+            subgame.ambientSound = "yolo-ambient";
+            Make.Obj("Yolo", s.gameRoot).Add<Yolo>();
+            return subgame;
+        }
+    }
+}

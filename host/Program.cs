@@ -1,0 +1,137 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using PlayFab;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    // Does Unity's part for one game: builds its scenes in code and runs them frame by frame from typed commands.
+    public class Session
+    {
+        readonly TextWriter output;
+
+        public Session(string game, TextWriter output)
+        {
+            this.output = output;
+            Engine.Out = output;
+            Application.bundleIdentifier = Scenes.Identifier(game);
+            SystemInfo.deviceUniqueIdentifier = "stand-in-phone-0001";
+            AndroidJavaObject.installedPackages.Add(Scenes.Identifier("astronaut"));
+            AndroidJavaObject.installedPackages.Add(Scenes.Identifier("grandma"));
+            UnityEngine.Random.InitState(7);
+            if (Scenes.Games[game].landscape) (Engine.screenWidth, Engine.screenHeight) = (1920, 1080);
+            Engine.RegisterScene(1, () => Scenes.Game(game));
+            Engine.Build(Scenes.Loading);
+        }
+
+        static void Frames(int n) { for (int i = 0; i < n && !Engine.quit; i++) Engine.Frame(); }
+
+        // One command; false once the program should stop.
+        public bool Run(string line)
+        {
+            var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return true;
+            int Count(int at, int otherwise) => words.Length > at ? int.Parse(words[at]) : otherwise;
+            switch (words[0])
+            {
+                case "quit":
+                    return false;
+                case "frames":
+                    Frames(Count(1, 1));
+                    break;
+                case "hold":
+                    Engine.SetPointer(0.5f, 0.5f);
+                    Engine.SetMouse(0, true);
+                    Frames(Count(1, 1));
+                    Engine.SetMouse(0, false);
+                    Frames(1);
+                    break;
+                case "tap":
+                    float x = words.Length > 2 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 0.5f;
+                    float y = words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 0.5f;
+                    Engine.SetPointer(x, y);
+                    Engine.SetMouse(0, true);
+                    Frames(1);
+                    Engine.SetMouse(0, false);
+                    Frames(1);
+                    break;
+                case "key" when words.Length > 1 && Enum.TryParse(words[1], out KeyCode key):
+                    Engine.SetKey(key, true);
+                    Frames(Count(2, 1));
+                    Engine.SetKey(key, false);
+                    Frames(1);
+                    break;
+                case "click" when words.Length > 1:
+                    Click(words[1]);
+                    break;
+                case "type" when words.Length > 1:
+                    var field = Find<InputField>(words[1]);
+                    if (field == null) output.WriteLine("No input field " + words[1]);
+                    else
+                    {
+                        field.text = string.Join(" ", words.Skip(2));
+                        Engine.Guard(() => field.onEndEdit.Invoke(field.text));
+                    }
+                    break;
+                case "network" when words.Length > 1:
+                    PlayFabClientAPI.offline = words[1] == "off";
+                    break;
+                case "show":
+                    Show();
+                    break;
+                default:
+                    output.WriteLine("Commands: frames N, hold N, tap [X Y], key NAME [N], click NAME, type NAME TEXT, network on|off, show, quit");
+                    break;
+            }
+            return !Engine.quit;
+        }
+
+        static T Find<T>(string name) where T : Component =>
+            UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.name == name);
+
+        void Click(string name)
+        {
+            var button = Find<Button>(name);
+            var toggle = Find<Toggle>(name);
+            if (button != null && button.interactable && button.enabled) Engine.Guard(button.onClick.Invoke);
+            else if (toggle != null && toggle.interactable) Engine.Guard(() => toggle.isOn = !toggle.isOn);
+            else output.WriteLine("No active button " + name);
+        }
+
+        // Shown: active, and not under a canvas that is switched off.
+        static bool Shown(Component c) => c.gameObject.activeInHierarchy && c.GetComponentInParent<Canvas>()?.enabled != false;
+
+        void Show()
+        {
+            output.WriteLine("screens: " + string.Join(", ", Scenes.screens.Where(s => s && Shown(s.transform)).Select(s => s.name)));
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text != "" && Shown(t)))
+                output.WriteLine("  " + text.name + ": " + text.text);
+            var subgame = UnityEngine.Object.FindObjectOfType<Subgame>();
+            if (subgame != null) output.WriteLine("score: " + subgame.score);
+        }
+    }
+
+    static class Program
+    {
+        static int Main(string[] args)
+        {
+            if (args.Length != 1 || !Scenes.Games.ContainsKey(args[0]))
+            {
+                Console.WriteLine("Usage: dotnet run --project host -- <" + string.Join("|", Scenes.Games.Keys) + ">");
+                return 1;
+            }
+            var session = new Session(args[0], Console.Out);
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                Console.WriteLine("> " + line);
+                if (!session.Run(line)) break;
+            }
+            return 0;
+        }
+    }
+}
