@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using PlayFab;
+using PlayFab.ClientModels;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,6 +23,8 @@ namespace Host
             SystemInfo.deviceUniqueIdentifier = "stand-in-phone-0001";
             AndroidJavaObject.installedPackages.Add(Scenes.Identifier("astronaut"));
             AndroidJavaObject.installedPackages.Add(Scenes.Identifier("grandma"));
+            // The stand-in service already holds one player's account, to log in with.
+            PlayFabClientAPI.RegisterPlayFabUser(new RegisterPlayFabUserRequest { Username = "player1", Email = "player1@example.com", Password = "secret1" }, null, null);
             UnityEngine.Random.InitState(7);
             if (Scenes.Games[game].landscape) (Engine.screenWidth, Engine.screenHeight) = (1920, 1080);
             Engine.RegisterScene(1, () => Scenes.Game(game));

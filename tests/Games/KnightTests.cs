@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -10,24 +9,31 @@ namespace Tests
 
         static double Angle(Vector3 a, Vector3 b) => System.Math.Acos(Vector3.Dot(a.normalized, b.normalized)) * 180 / System.Math.PI;
 
+        // Waits until the indicator points at the enemy (or away from it), then taps and lets the knight run.
+        internal static void Charge(Play play, bool hit)
+        {
+            var knight = play.Find<Knight>();
+            var enemy = GameObject.Find("Enemy(Clone)").transform;
+            for (int i = 0; i < 300; i++)
+            {
+                double angle = Angle(knight.indicator.transform.forward, enemy.position - knight.transform.position);
+                if (hit ? angle < 12 : angle > 150) break;
+                play.Do("frames 1");
+            }
+            play.Do("tap", "frames 120");
+            for (int i = 0; i < 600 && !hit && !play.Find<KnightSubgame>().endScreen.activeSelf; i++) play.Do("frames 1");
+        }
+
         static void ARound()
         {
             var play = new Play("knight").Menu().Do("click Play", "frames 60");
-            var knight = play.Find<Knight>();
             var subgame = play.Find<KnightSubgame>();
 
-            // Tap when the indicator points at the enemy.
-            var enemy = GameObject.Find("Enemy(Clone)").transform;
-            var indicator = knight.indicator.transform;
-            for (int i = 0; i < 200 && Angle(indicator.forward, enemy.position - knight.transform.position) > 12; i++) play.Do("frames 1");
-            play.Do("tap", "frames 120");
+            Charge(play, hit: true);
             Assert.Equal(1, subgame.score);
-            Assert.True(GameObject.Find("Enemy(Clone)") != null);
+            Assert.NotNull(GameObject.Find("Enemy(Clone)"));
 
-            // A charge the wrong way runs out of view and ends the round.
-            enemy = GameObject.Find("Enemy(Clone)").transform;
-            while (Angle(indicator.forward, enemy.position - knight.transform.position) < 150) play.Do("frames 1");
-            play.Do("tap", "frames 240");
+            Charge(play, hit: false);
             Assert.True(subgame.endScreen.activeSelf);
             Assert.Equal("1", subgame.currentScoreOutput.text);
         }
