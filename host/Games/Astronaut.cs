@@ -16,10 +16,8 @@ namespace Host
             var wobbleCamera = s.camera.gameObject.Add<WobbleCamera>();
 
             var ufo = Make.Obj("Ufo", s.gameRoot, 0, 10, 0);
-            ufo.Show<MeshRenderer>(new Color(0.6f, 0.6f, 0.7f));
             ufo.Add<Wobble>();
             var beam = Make.Obj("UfoBeam", ufo.transform, 0, 5, 0).Scale(1, 10, 1);
-            beam.Show<MeshRenderer>(new Color(0.5f, 1, 0.5f));
             Make.Obj("BeamParticles", beam.transform).Add<ParticleSystem>();
 
             var astronaut = Make.Obj("Astronaut", s.gameRoot);
@@ -57,7 +55,6 @@ namespace Host
             capsule.Box(true);
             Moving(capsule, 2);
             capsule.Add<AstronautCapsule>();
-            capsule.Show<MeshRenderer>(new Color(0.2f, 0.9f, 0.3f));
 
             // Just right of the view, as high as the astronaut can go.
             var area = Make.Obj("MeteorSpawner", s.gameRoot, 7, 0, 0).Scale(1, 14, 1);
