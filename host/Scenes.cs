@@ -16,6 +16,16 @@ namespace Host
         public Camera camera;            // the game camera, at (0, 0, -10) looking along +z unless the game moves it
         public Text score;
         public AudioController audio;
+
+        // Adds the game's Subgame with its colour and its clips; the first clip is its ambient sound.
+        public T Subgame<T>(Color baseColor, params string[] clips) where T : global::Subgame
+        {
+            var subgame = holder.Add<T>();
+            subgame.baseColor = baseColor;
+            subgame.gameAudioClips = Make.Sounds(clips);
+            subgame.ambientSound = clips[0];
+            return subgame;
+        }
     }
 
     static class Scenes
@@ -235,6 +245,7 @@ namespace Host
             login.userNameInput = Field("Username", screen.loginScreen.transform);
             login.passwordInput = Field("Password", screen.loginScreen.transform);
             login.loginButton = Make.Button("LoginButton", screen.loginScreen.transform, login.CheckLogin);
+            login.loginButton.gameObject.Add<UIApplyColor>();
             login.warning = Make.Text("Warning", screen.loginScreen.transform);
             login.failedColor = new Color(1, 0.3f, 0.3f);
             login.logoutScreen = screen.logoutScreen;
@@ -265,6 +276,7 @@ namespace Host
 
             var trophy = Make.Ui("Trophy", t).Add<Trophy>();
             trophy.trophy = trophy.gameObject;
+            trophy.gameObject.Add<Animator>().AddState("Highlight", 0.5f, new StateMachineBehaviour[] { new DeactivateAnimatorOnExit() });
             trophy.trophyRect = trophy.GetComponent<RectTransform>();
             trophy.stars = new Image[4];
             trophy.trophyGFXLevels = new GameObject[4];

@@ -11,6 +11,8 @@ namespace Tests
     public class AccountTests
     {
         [Fact] public void LoginChecksTheFieldsAndThePasswordThenLogsOutToTheDevice() => Isolated.Run(Login);
+        [Fact] public void AtStartTheSavedAccountLogsIn() => Isolated.Run(SavedAccount);
+        [Fact] public void AtStartAWrongSavedAccountFallsBackToTheDevice() => Isolated.Run(WrongSavedAccount);
         [Fact] public void CreateAccountLinksTheDeviceOrRegistersANewPlayer() => Isolated.Run(CreateAccount);
         [Fact] public void TheExampleSendsItsStatsOnceReady() => Isolated.Run(Stats);
 
@@ -22,6 +24,7 @@ namespace Tests
             Assert.Equal("Please provide all information.", warning.text);
             Assert.Equal(login.failedColor, login.passwordInput.image.color);
             Assert.Equal(Color.white, login.userNameInput.image.color);
+            Assert.Equal(play.Find<KnightSubgame>().baseColor, login.loginButton.image.color);
 
             play.Do("type Password wrong", "click LoginButton", "frames 2");
             Assert.Equal("Invalid Username Or Password.", warning.text);
@@ -42,6 +45,28 @@ namespace Tests
             Assert.False(PlayFabService.isLoggedInWithAccount);
             Assert.Equal("", PlayerPrefs.GetString("Username"));
             Assert.Equal("log-in", Play.Named("AccountButton").GetComponent<Image>().sprite.name);
+            Assert.Equal(1, PlayFabClientAPI.GlobalCounter("increaseGlobalUserCount"));
+        }
+
+        static Play Saved(string password)
+        {
+            PlayerPrefs.SetString("Username", "player1");
+            PlayerPrefs.SetString("Password", new Crypto().Encrypt(password));
+            return new Play("knight").Do("frames 10");
+        }
+
+        static void SavedAccount()
+        {
+            Saved("secret1");
+            Assert.True(PlayFabService.isLoggedInWithAccount);
+            Assert.True(PlayFabService.isReady);
+        }
+
+        static void WrongSavedAccount()
+        {
+            Saved("forgotten");
+            Assert.False(PlayFabService.isLoggedInWithAccount);
+            Assert.True(PlayFabService.isReady);
         }
 
         static void CreateAccount()

@@ -30,6 +30,9 @@ namespace Tests
             Assert.Equal(1, PlayerPrefs.GetInt("TrophyLevel"));
             var crown = Play.Named("Crown(Clone)").GetComponent<Crown>();
             Assert.Equal(new[] { true, false, false, false }, crown.trophyGFXLevels.Select(p => p.activeSelf));
+            Assert.True(trophy.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Highlight"));
+            play.Do("frames 40");
+            Assert.False(trophy.GetComponent<Animator>().enabled);
         }
 
         static void Offline()

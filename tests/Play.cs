@@ -19,7 +19,7 @@ namespace Tests
         }
 
         // Past the loading scene and the intro logos, with the sign-in done.
-        public Play Menu() => Do("frames 10", "tap", "frames 30", "tap", "frames 60");
+        public Play Menu() => Do("frames 10", "tap", "frames 30", "tap", "frames 90");
 
         public T Find<T>() where T : Object => Object.FindObjectOfType<T>();
         public static GameObject Named(string name) => GameObject.Find(name);

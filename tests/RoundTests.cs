@@ -8,6 +8,7 @@ namespace Tests
     public class RoundTests
     {
         [Fact] public void ARoundsEndShowsAndStoresTheBestAndOffersTheVideo() => Isolated.Run(End);
+        [Fact] public void TheBestOnlyRisesAndAHigherStoredOneWins() => Isolated.Run(Best);
         [Fact] public void AnInterstitialAtTheEndOfEveryFourthRound() => Isolated.Run(Interstitials);
         [Fact] public void TheRewardedVideoGivesTheLastScoreBackInTheNextRound() => Isolated.Run(Rewarded);
         [Fact] public void WithNoVideoTheRewardFailsToItsScreen() => Isolated.Run(NoVideo);
@@ -42,6 +43,19 @@ namespace Tests
 
             Round(play, score: false);
             Assert.Equal("1", subgame.bestScoreOutput.text);
+        }
+
+        static void Best()
+        {
+            var menu = new Play("knight").Menu().Find<MenuScreen>();
+            PlayerPrefs.SetInt("Highscore", 80);
+            menu.highscore = 50;
+            Assert.Equal(80, menu.highscore);
+            Assert.Equal("80", menu.highscoreOutput.text);
+            menu.highscore = 90;
+            menu.highscore = 30;
+            Assert.Equal(90, PlayerPrefs.GetInt("Highscore"));
+            Assert.Equal("90", menu.highscoreOutput.text);
         }
 
         static void Interstitials()

@@ -7,10 +7,7 @@ namespace Host
     {
         public static Subgame Build(Shared s)
         {
-            var subgame = s.holder.Add<AstronautSubgame>();
-            subgame.baseColor = new Color(0.2f, 0.2f, 0.5f);
-            subgame.gameAudioClips = Make.Sounds("astronaut-ambient", "astronaut-hit", "astronaut-ufoBeam-stop", "astronaut-pill");
-            subgame.ambientSound = "astronaut-ambient";
+            var subgame = s.Subgame<AstronautSubgame>(new Color(0.2f, 0.2f, 0.5f), "astronaut-ambient", "astronaut-hit", "astronaut-ufoBeam-stop", "astronaut-pill");
             // Far enough back that the view ends about where the round does (y = -8.5).
             s.camera.transform.position = new Vector3(0, 0, -15);
             var wobbleCamera = s.camera.gameObject.Add<WobbleCamera>();

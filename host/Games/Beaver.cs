@@ -8,10 +8,7 @@ namespace Host
     {
         public static Subgame Build(Shared s)
         {
-            var subgame = s.holder.Add<BeaverSubgame>();
-            subgame.baseColor = new Color(0.55f, 0.35f, 0.2f);
-            subgame.gameAudioClips = Make.Sounds("beaver-ambient", "beaver-build", "beaver-spawn-wood", "beaver-score");
-            subgame.ambientSound = "beaver-ambient";
+            var subgame = s.Subgame<BeaverSubgame>(new Color(0.55f, 0.35f, 0.2f), "beaver-ambient", "beaver-build", "beaver-spawn-wood", "beaver-score");
 
             var background = Make.Obj("Background", s.gameRoot, 0, 0, 15).Scale(20, 30);
             var water = Make.Obj("Water", s.gameRoot, 0, -4, -1).Scale(8, 2);  // starts below deathY -2.5

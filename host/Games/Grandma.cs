@@ -8,10 +8,7 @@ namespace Host
     {
         public static Subgame Build(Shared s)
         {
-            var subgame = s.holder.Add<GrandmaSubgame>();
-            subgame.baseColor = new Color(0.8f, 0.4f, 0.7f);
-            subgame.gameAudioClips = Make.Sounds("grandma-ambient");
-            subgame.ambientSound = "grandma-ambient";
+            var subgame = s.Subgame<GrandmaSubgame>(new Color(0.8f, 0.4f, 0.7f), "grandma-ambient");
             s.camera.transform.position = new Vector3(0, 2, -10);
 
             var grandma = Make.Obj("Grandma", s.gameRoot);

@@ -7,10 +7,7 @@ namespace Host
     {
         public static Subgame Build(Shared s)
         {
-            var subgame = s.holder.Add<KnightSubgame>();
-            subgame.baseColor = new Color(0.75f, 0.2f, 0.2f);
-            subgame.gameAudioClips = Make.Sounds("knight-ambient");
-            subgame.ambientSound = "knight-ambient";
+            var subgame = s.Subgame<KnightSubgame>(new Color(0.75f, 0.2f, 0.2f), "knight-ambient");
             s.camera.transform.position = new Vector3(0, 20, 0);
             s.camera.transform.rotation = Quaternion.Euler(90, 0, 0);
 

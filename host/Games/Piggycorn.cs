@@ -7,10 +7,7 @@ namespace Host
     {
         public static Subgame Build(Shared s)
         {
-            var subgame = s.holder.Add<PiggycornSubgame>();
-            subgame.baseColor = new Color(0.95f, 0.5f, 0.7f);
-            subgame.gameAudioClips = Make.Sounds("piggycorn-ambient", "pig-start", "pig-eat", "pig-fart1", "pig-fart2");
-            subgame.ambientSound = "piggycorn-ambient";
+            var subgame = s.Subgame<PiggycornSubgame>(new Color(0.95f, 0.5f, 0.7f), "piggycorn-ambient", "pig-start", "pig-eat", "pig-fart1", "pig-fart2");
 
             // The camera sees x in -3.2..3.2 and y in -5.8..5.8; the pig starts at y -4 and climbs to 0.
             var sky = Make.Obj("Background", s.gameRoot, 0, 0, 5).Scale(7, 12);

@@ -8,11 +8,8 @@ namespace Host
     {
         public static Subgame Build(Shared s)
         {
-            var subgame = s.holder.Add<SelfieSubgame>();
-            subgame.baseColor = new Color(0.95f, 0.5f, 0.6f);
-            subgame.gameAudioClips = Make.Sounds("selfie-ambient", "selfie-camera-1", "selfie-camera-2", "selfie-score-light",
+            var subgame = s.Subgame<SelfieSubgame>(new Color(0.95f, 0.5f, 0.6f), "selfie-ambient", "selfie-camera-1", "selfie-camera-2", "selfie-score-light",
                 "selfie-explosion", "selfie-fuse", "selfie-bombthrow");
-            subgame.ambientSound = "selfie-ambient";
 
             var girl = Make.Obj("Selfiegirl", s.gameRoot, 0, -1.5f, -5);
             girl.Show<MeshRenderer>(new Color(0.9f, 0.7f, 0.6f));

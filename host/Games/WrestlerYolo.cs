@@ -7,10 +7,7 @@ namespace Host
     {
         public static Subgame Build(Shared s)
         {
-            var subgame = s.holder.Add<WrestlerSubgame>();
-            subgame.baseColor = new Color(0.9f, 0.6f, 0.1f);
-            subgame.gameAudioClips = Make.Sounds("wrestler-ambient");
-            subgame.ambientSound = "wrestler-ambient";
+            var subgame = s.Subgame<WrestlerSubgame>(new Color(0.9f, 0.6f, 0.1f), "wrestler-ambient");
             Make.Obj("Wrestler", s.gameRoot).Add<Wrestler>();
             return subgame;
         }
@@ -20,10 +17,7 @@ namespace Host
     {
         public static Subgame Build(Shared s)
         {
-            var subgame = s.holder.Add<YoloSubgame>();
-            subgame.baseColor = new Color(0.3f, 0.8f, 0.9f);
-            subgame.gameAudioClips = Make.Sounds("yolo-ambient");
-            subgame.ambientSound = "yolo-ambient";
+            var subgame = s.Subgame<YoloSubgame>(new Color(0.3f, 0.8f, 0.9f), "yolo-ambient");
             Make.Obj("Yolo", s.gameRoot).Add<Yolo>();
             return subgame;
         }

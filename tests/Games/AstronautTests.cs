@@ -34,6 +34,7 @@ namespace Tests
             Assert.True(bone.position.y < astronaut.inputDeathzone.x);
             Assert.True(subgame.endScreen.activeSelf);
             Assert.Equal("5", subgame.currentScoreOutput.text);
+            Assert.Equal(1, PlayFab.PlayFabClientAPI.GlobalCounter("increaseGlobalPlayCount"));
             Assert.DoesNotContain("Error", play.Log);
         }
     }
