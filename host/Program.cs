@@ -105,8 +105,9 @@ namespace Host
             else output.WriteLine("No active button " + name);
         }
 
-        // Shown: active, and not under a canvas that is switched off.
-        static bool Shown(Component c) => c.gameObject.activeInHierarchy && c.GetComponentInParent<Canvas>()?.enabled != false;
+        // Shown: active, not under a canvas that is switched off nor a group faded out.
+        static bool Shown(Component c) =>
+            c.gameObject.activeInHierarchy && c.GetComponentInParent<Canvas>()?.enabled != false && c.GetComponentInParent<CanvasGroup>()?.alpha != 0;
 
         void Show()
         {
