@@ -54,8 +54,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject() : this("New Game Object") { }
-
         internal void Attach(Component c)
         {
             c.go = this;
