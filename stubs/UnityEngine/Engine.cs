@@ -46,10 +46,10 @@ namespace StandIn
             public float due, rate;
         }
 
-        internal static IEnumerable<GameObject> Live() => objects;
+        // The components of the scene's active objects, in creation order.
+        internal static IEnumerable<Component> Active() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components);
 
-        static MonoBehaviour[] Scripts() =>
-            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray();
+        static MonoBehaviour[] Scripts() => Active().OfType<MonoBehaviour>().ToArray();
 
         // Input, set by the host between frames; x and y are viewport points (0..1).
         public static void SetMouse(int button, bool down) => Input.rawMouse[button] = down;
@@ -104,10 +104,10 @@ namespace StandIn
                 if (i.rate < 0) invokes.Remove(i); else i.due += i.rate;
                 Call(i.owner, i.name);
             }
-            foreach (var a in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Animator>().ToArray()) Guard(a.Step);
+            foreach (var a in Active().OfType<Animator>().ToArray()) Guard(a.Step);
             foreach (var s in Scripts()) if (s.on && s.started && !s.destroyed) Call(s, "LateUpdate");
             if (loading != null) LoadStep();
-            foreach (var r in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Renderer>().ToArray())
+            foreach (var r in Active().OfType<Renderer>().ToArray())
             {
                 bool visible = r.isVisible;
                 if (r.wasVisible && !visible) r.SendMessage("OnBecameInvisible");
@@ -131,7 +131,7 @@ namespace StandIn
             op.isDone = true;
         }
 
-        internal static IEnumerable<Camera> Cameras() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Camera>().Where(c => c.enabled);
+        internal static IEnumerable<Camera> Cameras() => Active().OfType<Camera>().Where(c => c.enabled);
 
         // Awake once when a script first sits on an active object, OnEnable/OnDisable as it becomes
         // active-and-enabled or stops being so; a deactivated object's coroutines and invokes stop.

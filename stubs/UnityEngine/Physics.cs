@@ -14,7 +14,7 @@ namespace UnityEngine
 
         internal static void Step()
         {
-            var live = Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList();
+            var live = Engine.Active().ToList();
             foreach (var body in live.OfType<Rigidbody>()) body.Integrate();
 
             var colliders = live.OfType<Collider>().Where(c => c.enabled).Cast<Component>().ToList();
@@ -76,7 +76,7 @@ namespace UnityEngine
             Vector3 dir = (cam.ViewportToWorldPoint(new Vector3(viewport.x, viewport.y, 1)) - origin).normalized;
             Component best = null;
             float bestT = float.MaxValue;
-            foreach (var c in Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => c is Collider || c is Collider2D))
+            foreach (var c in Engine.Active().Where(c => c is Collider || c is Collider2D))
             {
                 Bounds b = Bounds(c);
                 float tMin = 0, tMax = float.MaxValue;

@@ -37,8 +37,6 @@ namespace UnityEngine
             Vector3 v = WorldToViewportPoint(p);
             return v.z > nearClipPlane && v.z < farClipPlane && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
         }
-
-        internal static IEnumerable<Camera> Active() => Object.FindObjectsOfType<Camera>().Where(c => c.enabled);
     }
 
     public class Material : Object
@@ -78,7 +76,7 @@ namespace UnityEngine
         }
 
         // True while the renderer's position lies inside the view of an active camera.
-        public bool isVisible => enabled && go.activeInHierarchy && Camera.Active().Any(c => c.Sees(transform.position));
+        public bool isVisible => enabled && go.activeInHierarchy && Engine.Cameras().Any(c => c.Sees(transform.position));
 
         public Bounds bounds => new Bounds(transform.position, Collider.Abs(transform.lossyScale));
     }
