@@ -33,6 +33,16 @@ namespace Host
 
         static void Frames(int n) { for (int i = 0; i < n && !Engine.quit; i++) Engine.Frame(); }
 
+        // The finger down at viewport point x y for n frames, then lifted for one.
+        static void Press(float x, float y, int n)
+        {
+            Engine.SetPointer(x, y);
+            Engine.SetMouse(0, true);
+            Frames(n);
+            Engine.SetMouse(0, false);
+            Frames(1);
+        }
+
         // One command; false once the program should stop.
         public bool Run(string line)
         {
@@ -47,20 +57,11 @@ namespace Host
                     Frames(Count(1, 1));
                     break;
                 case "hold":
-                    Engine.SetPointer(0.5f, 0.5f);
-                    Engine.SetMouse(0, true);
-                    Frames(Count(1, 1));
-                    Engine.SetMouse(0, false);
-                    Frames(1);
+                    Press(0.5f, 0.5f, Count(1, 1));
                     break;
                 case "tap":
-                    float x = words.Length > 2 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 0.5f;
-                    float y = words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 0.5f;
-                    Engine.SetPointer(x, y);
-                    Engine.SetMouse(0, true);
-                    Frames(1);
-                    Engine.SetMouse(0, false);
-                    Frames(1);
+                    bool at = words.Length > 2;
+                    Press(at ? float.Parse(words[1], CultureInfo.InvariantCulture) : 0.5f, at ? float.Parse(words[2], CultureInfo.InvariantCulture) : 0.5f, 1);
                     break;
                 case "key" when words.Length > 1 && Enum.TryParse(words[1], out KeyCode key):
                     Engine.SetKey(key, true);
