@@ -15,7 +15,6 @@ namespace Host
         public Transform menuSpecifics;  // shown only in the menu
         public Camera camera;            // the game camera, at (0, 0, -10) looking along +z unless the game moves it
         public Text score;
-        public AudioController audio;
 
         // Adds the game's Subgame with its colour and its clips; the first clip is its ambient sound.
         public T Subgame<T>(Color baseColor, params string[] clips) where T : global::Subgame
@@ -70,8 +69,7 @@ namespace Host
             var music = Make.Obj("Music");
             music.tag = "Audio";
             music.Add<AudioSource>();
-            s.audio = Make.Obj("AudioController").Add<AudioController>();
-            s.audio.audioClips.AddRange(Make.Sounds("logo-sound", "menu-click", "menu-close", "reward", "scored-reward"));
+            Make.Obj("AudioController").Add<AudioController>().audioClips.AddRange(Make.Sounds("logo-sound", "menu-click", "menu-close", "reward", "scored-reward"));
             Make.Obj("AppodealController").Add<AppodealController>();
 
             var cameraObject = Make.Obj("GameCamera", null, 0, 0, -10);
