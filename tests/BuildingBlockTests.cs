@@ -108,7 +108,7 @@ namespace Tests
 
         static void Invisible()
         {
-            GameObject hide = null, destroy = null, ahead = null;
+            GameObject hide = null, destroy = null, ahead = null, edge = null, around = null;
             Engine.Build(() =>
             {
                 Obj("Camera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
@@ -116,7 +116,11 @@ namespace Tests
                 hide = Obj("Hide");
                 destroy = Obj("Destroy");
                 ahead = Obj("Ahead");
-                foreach (var g in new[] { hide, destroy, ahead })
+                edge = Obj("Edge");
+                edge.transform.localScale = new Vector3(4, 1, 1);
+                around = Obj("Around");
+                around.transform.localScale = new Vector3(50, 50, 50);
+                foreach (var g in new[] { hide, destroy, ahead, edge, around })
                 {
                     g.AddComponent<SpriteRenderer>();
                     g.AddComponent<DisableOnInvisible>().destroyOnInvisible = g == destroy;
@@ -125,10 +129,15 @@ namespace Tests
             Frames(1);
             hide.transform.position = destroy.transform.position = new Vector3(-20, 0, 0);
             ahead.transform.position = new Vector3(20, 0, 0);
+            // The view is 6.5 wide here: the edge's centre is out of it, its right end still in it.
+            edge.transform.position = new Vector3(-4.5f, 0, 0);
+            around.transform.position = new Vector3(0, 0, -10);
             Frames(1);
             Assert.False(hide.activeSelf);
             Assert.True(destroy == null);
             Assert.True(ahead.activeSelf);
+            Assert.True(edge.activeSelf);
+            Assert.True(around.activeSelf);
         }
 
         static void Parallax()

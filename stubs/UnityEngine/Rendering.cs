@@ -32,10 +32,16 @@ namespace UnityEngine
             return new Vector3(l.x / w * 0.5f + 0.5f, l.y / h * 0.5f + 0.5f, l.z);
         }
 
-        internal bool Sees(Vector3 p)
+        // Whether any part of the box lies in the view: no plane of the view has all eight corners outside it.
+        internal bool Sees(Bounds b)
         {
-            Vector3 v = WorldToViewportPoint(p);
-            return v.z > nearClipPlane && v.z < farClipPlane && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
+            float ty = HalfHeight(1), tx = ty * aspect;
+            Quaternion inverse = Quaternion.Inverse(transform.rotation);
+            var corners = Enumerable.Range(0, 8).Select(i => inverse * (new Vector3(
+                (i & 1) == 0 ? b.min.x : b.max.x, (i & 2) == 0 ? b.min.y : b.max.y, (i & 4) == 0 ? b.min.z : b.max.z) - transform.position)).ToArray();
+            Func<Vector3, bool>[] outside = { l => l.z <= nearClipPlane, l => l.z >= farClipPlane,
+                l => l.x < -l.z * tx, l => l.x > l.z * tx, l => l.y < -l.z * ty, l => l.y > l.z * ty };
+            return !outside.Any(plane => corners.All(plane));
         }
     }
 
@@ -75,8 +81,8 @@ namespace UnityEngine
             set { sharedMaterial = value; instanced = true; }
         }
 
-        // True while the renderer's position lies inside the view of an active camera.
-        public bool isVisible => enabled && go.activeInHierarchy && Engine.Cameras().Any(c => c.Sees(transform.position));
+        // True while any part of the renderer's bounds lies inside the view of an active camera.
+        public bool isVisible => enabled && go.activeInHierarchy && Engine.Cameras().Any(c => c.Sees(bounds));
 
         public Bounds bounds => new Bounds(transform.position, Collider.Abs(transform.lossyScale));
     }

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -14,24 +13,28 @@ namespace Tests
             var play = new Play("selfie").Menu().Do("click Play", "frames 60", "click Photo");
             var subgame = play.Find<SelfieSubgame>();
             var spawner = play.Find<BombSpawner>();
-            var camera = play.Find<Camera>();
-            Photobomb InView() => spawner.spawnedBombs.FirstOrDefault(b => b.GetComponent<Renderer>().isVisible);
             Assert.Equal(0, subgame.score);
+
+            // The points at which `show` names the photobombs in view.
+            string[] InView()
+            {
+                int from = play.Log.Length;
+                play.Do("show");
+                return play.Log.Substring(from).Split('\n').Where(l => l.Contains("Photobomb(Clone) at ")).Select(l => l.Split(" at ")[1].Trim()).ToArray();
+            }
 
             // Tap every photobomb away as it shows; a photo with none in it scores by the full bar.
             for (int f = 0; f < 300 && spawner.spawnedBombs.Count > 0; f++)
             {
-                var bomb = InView();
-                if (bomb == null) { play.Do("frames 1"); continue; }
-                var at = camera.WorldToViewportPoint(bomb.transform.position);
-                play.Do(FormattableString.Invariant($"tap {at.x} {at.y}"));
+                var at = InView().FirstOrDefault();
+                play.Do(at == null ? "frames 1" : "tap " + at);
             }
             play.Do("click Photo");
             Assert.Equal(5, subgame.score);
 
             // Each photobomb in the next photo costs a point.
-            for (int f = 0; f < 120 && InView() == null; f++) play.Do("frames 1");
-            int inView = spawner.spawnedBombs.Count(b => b.GetComponent<Renderer>().isVisible);
+            for (int f = 0; f < 120 && InView().Length == 0; f++) play.Do("frames 1");
+            int inView = InView().Length;
             play.Do("click Photo");
             Assert.Equal(5 - inView, subgame.score);
 
