@@ -39,6 +39,7 @@ public class ObjectSpawner : MonoBehaviour {
 	public void Reset() {
 		if (currentSpawnedObject != null) {
 			Destroy(currentSpawnedObject.gameObject);
+			currentSpawnedObject = null;
 		}
 	}
 }

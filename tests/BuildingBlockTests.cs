@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -33,13 +34,14 @@ namespace Tests
 
         static void PlatformMoves()
         {
-            Platform behind = null, ahead = null;
+            var platforms = new List<Platform>();
+            Transform runner = null, cam = null;
             Engine.Build(() =>
             {
-                Obj("Camera", 0, 0).AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
-                Obj("Player", 5).AddComponent<Player>();
+                cam = Obj("Camera").AddComponent<Camera>().transform;
+                runner = Obj("Player").AddComponent<Player>().transform;
                 var stone = Engine.Asset(Obj("Stone"));
-                foreach (var x in new[] { -40f, 0f })
+                foreach (var x in new[] { 0f, 8f, 16f })
                 {
                     var p = Obj("Platform", x);
                     p.AddComponent<BoxCollider>();
@@ -47,14 +49,33 @@ namespace Tests
                     var spawner = p.AddComponent<ObjectSpawner>();
                     spawner.spawnObject = stone;
                     spawner.spawnRandom = false;
-                    if (x < 0) behind = p.AddComponent<Platform>(); else ahead = p.AddComponent<Platform>();
+                    platforms.Add(p.AddComponent<Platform>());
                 }
             });
-            Frames(1);
-            float gap = behind.transform.position.x - ahead.transform.position.x - (behind.transform.localScale.x + ahead.transform.localScale.x) / 2;
-            Assert.InRange(gap, 1, 8);
-            Assert.InRange(behind.transform.localScale.x, 2, 5);
-            Assert.Equal(gap > 4, GameObject.Find("Stone(Clone)") != null);
+            float Left(Platform p) => p.transform.position.x - p.transform.localScale.x / 2;
+            float Right(Platform p) => p.transform.position.x + p.transform.localScale.x / 2;
+
+            // The player runs right with the camera; each platform that moves goes past the rightmost
+            // one, and a gap wider than 4 gets a stone in its middle.
+            int wide = 0;
+            for (int f = 0; f < 300; f++)
+            {
+                var before = platforms.Select(p => p.transform.position.x).ToArray();
+                runner.position += Vector3.right * 0.5f;
+                cam.position = runner.position + new Vector3(0, 0, -10);
+                Frames(1);
+                foreach (var p in platforms.Where((p, i) => p.transform.position.x != before[i]))
+                {
+                    float gap = Left(p) - platforms.Where(o => o != p).Max(Right);
+                    Assert.InRange(gap, 1, 8);
+                    Assert.InRange(p.transform.localScale.x, 2, 5);
+                    if (gap <= 4) continue;
+                    wide++;
+                    var stones = Object.FindObjectsOfType<Transform>().Where(t => t.name == "Stone(Clone)");
+                    Assert.Contains(stones, t => Mathf.Abs(t.position.x - (Left(p) - gap / 2)) < 0.01f);
+                }
+            }
+            Assert.True(wide > platforms.Count, "each platform has moved past a wide gap more than once");
         }
 
         static void Input()
