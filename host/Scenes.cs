@@ -12,7 +12,6 @@ namespace Host
         public GameObject holder;        // carries PlayerSettingsScript; the game adds its Subgame here
         public Transform gameRoot;       // Subgame.game: the game's own objects
         public Transform ingameUI;       // the game's UI, shown during a round
-        public Transform menuSpecifics;  // shown only in the menu
         public Camera camera;            // the game camera, at (0, 0, -10) looking along +z unless the game moves it
         public Text score;
 
@@ -78,11 +77,11 @@ namespace Host
             cameraObject.Add<CameraShake>();
             cameraObject.Add<TakeScreenshot>();
             s.gameRoot = Make.Obj("GameRoot").transform;
-            s.menuSpecifics = Make.Obj("MenuSpecifics").transform;
-            var puppet = Make.Obj("Puppet", s.menuSpecifics);
+            var menuSpecifics = Make.Obj("MenuSpecifics").transform;
+            var puppet = Make.Obj("Puppet", menuSpecifics);
 
             var backKey = Make.Obj("BackKey").Add<MobileDeviceInput>();
-            var menu = Menu(backKey, s.menuSpecifics);
+            var menu = Menu(backKey, menuSpecifics);
 
             s.holder = Make.Obj("Game");
             var settings = s.holder.Add<PlayerSettingsScript>();
@@ -107,7 +106,7 @@ namespace Host
             subgame.ingameUI = ingame;
             subgame.scoreOutput = s.score;
             subgame.cameraController = cameraController;
-            subgame.menuSpecifics = s.menuSpecifics.gameObject;
+            subgame.menuSpecifics = menuSpecifics.gameObject;
             subgame.scrollPuppetMenu = puppet.transform;
             subgame.introMusicClip = Make.Sound(game + "-intro", 2f).clip;
             subgame.musicClip = Make.Sound(game + "-music", 30f).clip;

@@ -11,6 +11,7 @@ public class AudioController : MonoBehaviour
     public List<AudioItem> audioClips = new List<AudioItem>();
 
     private Dictionary<string, AudioSource> sources = new Dictionary<string, AudioSource>();
+    private Dictionary<string, Coroutine> fades = new Dictionary<string, Coroutine>();
 
     public void PlayUI(string name)
     {
@@ -32,6 +33,13 @@ public class AudioController : MonoBehaviour
             source = gameObject.AddComponent<AudioSource>();
             sources.Add(name, source);
         }
+
+        // Playing a sound again stops its fade, which would otherwise pull the new play down.
+        Coroutine fade;
+        if (fades.TryGetValue(name, out fade))
+        {
+            StopCoroutine(fade);
+        }
         source.clip = item.clip;
         source.volume = volume;
         source.pitch = initialPitch;
@@ -44,7 +52,7 @@ public class AudioController : MonoBehaviour
         AudioSource source;
         if (sources.TryGetValue(name, out source))
         {
-            StartCoroutine(Fade(source, targetVolume, speed));
+            fades[name] = StartCoroutine(Fade(source, targetVolume, speed));
         }
     }
 

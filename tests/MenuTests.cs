@@ -12,6 +12,7 @@ namespace Tests
     {
         [Fact] public void TheLoadingSceneShowsProgressAndOpensTheGame() => Isolated.Run(Loading);
         [Fact] public void IntroLogosThenTheBestScoreFromPlayFabThenMusic() => Isolated.Run(Intro);
+        [Fact] public void ALogoSkippedAsItFadesInPlaysItsSoundAtItsVolume() => Isolated.Run(SkippedLogoSound);
         [Fact] public void OfflineTheLocalBestScoreStays() => Isolated.Run(Offline);
         [Fact] public void OptionsSoundSettingLinkAndPages() => Isolated.Run(Options);
         [Fact] public void TheBackKeyClosesAScreenReopensTheMenuAndQuits() => Isolated.Run(BackKey);
@@ -49,6 +50,15 @@ namespace Tests
             play.Do("frames 130");
             Assert.True(music.isPlaying && music.loop && music.clip.name == "knight-music");
             Assert.Contains(play.Find<AudioController>().GetComponentsInChildren<AudioSource>(), s => s.clip.name == "knight-ambient" && s.isPlaying);
+        }
+
+        // The first skip plays the sound; the second fades it out, then plays it again for its logo.
+        static void SkippedLogoSound()
+        {
+            var play = new Play("knight").Do("frames 10", "tap", "frames 30", "tap", "frames 25");
+            var sound = play.Find<AudioController>().GetComponentsInChildren<AudioSource>().Single(s => s.clip.name == "logo-sound");
+            Assert.True(sound.isPlaying);
+            Assert.Equal(1f, sound.volume);
         }
 
         static void Offline()

@@ -43,13 +43,13 @@ namespace AppodealAds.Unity.Api
         static IBannerAdListener banner;
         static IInterstitialAdListener interstitial;
         static IRewardedVideoAdListener video;
-        static int loaded, autoCache;
-        static bool testing, logging, bannerShowing;
+        static int loaded;
+        static bool bannerShowing;
 
         public static void disableLocationPermissionCheck() { }
-        public static void setTesting(bool on) { testing = on; }
-        public static void setLogging(bool on) { logging = on; }
-        public static void setAutoCache(int adTypes, bool on) { autoCache = on ? autoCache | adTypes : autoCache & ~adTypes; }
+        public static void setTesting(bool on) { }
+        public static void setLogging(bool on) { }
+        public static void setAutoCache(int adTypes, bool on) { }
         public static void setBannerCallbacks(IBannerAdListener listener) { banner = listener; }
         public static void setInterstitialCallbacks(IInterstitialAdListener listener) { interstitial = listener; }
         public static void setRewardedVideoCallbacks(IRewardedVideoAdListener listener) { video = listener; }

@@ -15,7 +15,7 @@ namespace PlayFab.ClientModels
         public string TitleId, Username, Email, Password;
         public bool RequireBothUsernameAndEmail;
     }
-    public class RegisterPlayFabUserResult { public string PlayFabId, Username; }
+    public class RegisterPlayFabUserResult { }
 
     public class UpdateUserDataRequest { public Dictionary<string, string> Data; }
     public class UpdateUserDataResult { }
@@ -24,7 +24,7 @@ namespace PlayFab.ClientModels
     public class UserDataRecord { public string Value; }
 
     public class GetCloudScriptUrlRequest { public bool Testing; }
-    public class GetCloudScriptUrlResult { public string Url; }
+    public class GetCloudScriptUrlResult { }
     public class RunCloudScriptRequest { public string ActionId; public object Params; }
     public class RunCloudScriptResult { public string ResultsEncoded; }
 

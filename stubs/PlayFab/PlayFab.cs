@@ -11,7 +11,6 @@ namespace PlayFab
 
     public enum PlayFabErrorCode
     {
-        Success = 0,
         ConnectionError = 2,
         InvalidParams = 1000,
         AccountNotFound = 1001,

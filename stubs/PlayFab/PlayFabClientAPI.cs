@@ -84,7 +84,7 @@ namespace PlayFab
                 p.Username = noName ? null : request.Username;
                 p.Email = noMail ? null : request.Email;
                 p.Password = request.Password;
-                return new RegisterPlayFabUserResult { PlayFabId = p.Id, Username = p.Username };
+                return new RegisterPlayFabUserResult();
             });
         }
 
@@ -112,7 +112,7 @@ namespace PlayFab
 
         public static void GetCloudScriptUrl(GetCloudScriptUrlRequest request, Action<GetCloudScriptUrlResult> onResult, Action<PlayFabError> onError, object customData = null)
         {
-            Send(onResult, onError, false, () => new GetCloudScriptUrlResult { Url = "http://localhost/" + PlayFabSettings.TitleId + "/cloudscript" });
+            Send(onResult, onError, false, () => new GetCloudScriptUrlResult());
         }
 
         public static void RunCloudScript(RunCloudScriptRequest request, Action<RunCloudScriptResult> onResult, Action<PlayFabError> onError, object customData = null)

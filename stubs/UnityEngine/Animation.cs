@@ -22,7 +22,6 @@ namespace UnityEngine
         [NonSerialized] string current, pendingPlay;
         [NonSerialized] float stateTime;
         [NonSerialized] readonly List<string> triggers = new List<string>();
-        [NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 
         // Host-side: a state, its length in seconds (0 stays until left), its behaviours and the
         // animation-event methods it calls on the object when entered.
@@ -33,8 +32,8 @@ namespace UnityEngine
 
         public void SetTrigger(string name) { if (!triggers.Contains(name)) triggers.Add(name); }
         public void ResetTrigger(string name) => triggers.Remove(name);
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public void SetBool(string name, bool value) => parameters[name] = value;
+        public void SetFloat(string name, float value) { }
+        public void SetBool(string name, bool value) { }
         public void Play(string stateName) => pendingPlay = stateName;
         public void CrossFade(string stateName, float transitionDuration) => pendingPlay = stateName;
 

@@ -17,7 +17,7 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static string deviceUniqueIdentifier { get; set; } = "device-" + Environment.MachineName;
+        public static string deviceUniqueIdentifier { get; set; }
     }
 
     public static class PlayerPrefs

@@ -208,7 +208,7 @@ namespace StandIn
             var r = new Routine { owner = owner, body = body, name = name };
             routines.Add(r);
             Advance(r);
-            return new Coroutine();
+            return new Coroutine { routine = r };
         }
 
         // Runs a coroutine to its next yield: null waits a frame, WaitForSeconds waits that long.

@@ -4,7 +4,7 @@ using StandIn;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, D = 100, F9 = 290 }
+    public enum KeyCode { Escape = 27, Space = 32, A = 97, D = 100, F9 = 290 }
 
     public static class Input
     {
@@ -32,7 +32,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => mouse[button] && !lastMouse[button];
         public static bool GetMouseButtonUp(int button) => !mouse[button] && lastMouse[button];
 
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !lastKeys.Contains(key);
         public static bool GetKeyUp(KeyCode key) => !keys.Contains(key) && lastKeys.Contains(key);
 

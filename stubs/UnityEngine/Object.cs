@@ -131,7 +131,7 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
+        public string tag => go.tag;
 
         public T GetComponent<T>() => go.GetComponent<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
@@ -172,6 +172,7 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) => Engine.routines.RemoveAll(r => r.owner == (object)this && r.name == methodName);
+        public void StopCoroutine(Coroutine routine) => Engine.routines.Remove(routine.routine);
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, name = methodName, due = Time.time + time, rate = -1 });
 
@@ -185,7 +186,10 @@ namespace UnityEngine
 
     public class YieldInstruction { }
 
-    public sealed class Coroutine : YieldInstruction { }
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal Engine.Routine routine;
+    }
 
     public sealed class WaitForSeconds : YieldInstruction
     {

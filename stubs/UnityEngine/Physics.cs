@@ -52,6 +52,7 @@ namespace UnityEngine
         static void Enter(Component a, Component b)
         {
             bool trigger = a is Collider ca ? ca.isTrigger || ((Collider)b).isTrigger : ((Collider2D)a).isTrigger || ((Collider2D)b).isTrigger;
+            if (a is Collider2D && !trigger) return;
             string message = a is Collider2D ? "OnTriggerEnter2D" : trigger ? "OnTriggerEnter" : "OnCollisionEnter";
             object forA = trigger ? b : new Collision(b, Normal(Bounds(b), Bounds(a)));
             object forB = trigger ? a : new Collision(a, Normal(Bounds(a), Bounds(b)));

@@ -78,7 +78,6 @@ namespace UnityEngine
                 if (!instanced) { sharedMaterial = sharedMaterial == null ? new Material() : new Material(sharedMaterial); instanced = true; }
                 return sharedMaterial;
             }
-            set { sharedMaterial = value; instanced = true; }
         }
 
         // True while any part of the renderer's bounds lies inside the view of an active camera.
@@ -92,7 +91,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Color color = Color.white;
-        public Sprite sprite;
         public bool flipX;
     }
 

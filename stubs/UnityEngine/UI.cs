@@ -48,8 +48,8 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        public enum Type { Filled = 3 }
+        public enum FillMethod { Radial360 = 4 }
         public enum Origin360 { Bottom, Right, Top, Left }
 
         public Sprite sprite;
