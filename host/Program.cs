@@ -43,6 +43,23 @@ namespace Host
             Frames(1);
         }
 
+        // The finger down at the centre moves by dx viewport widths over n frames, then lifts. After each
+        // frame of the move, the drag event of the scroll container shown runs, as the event system calls it.
+        static void Drag(float dx, int n)
+        {
+            Engine.SetPointer(0.5f, 0.5f);
+            Engine.SetMouse(0, true);
+            Frames(1);
+            for (int i = 1; i <= n && !Engine.quit; i++)
+            {
+                Engine.SetPointer(0.5f + dx * i / n, 0.5f);
+                Frames(1);
+                foreach (var drag in Scenes.drags.Where(d => d.Key && d.Key.activeInHierarchy).ToList()) Engine.Guard(drag.Value.Invoke);
+            }
+            Engine.SetMouse(0, false);
+            Frames(1);
+        }
+
         // One command; false once the program should stop.
         public bool Run(string line)
         {
@@ -62,6 +79,9 @@ namespace Host
                 case "tap":
                     bool at = words.Length > 2;
                     Press(at ? float.Parse(words[1], CultureInfo.InvariantCulture) : 0.5f, at ? float.Parse(words[2], CultureInfo.InvariantCulture) : 0.5f, 1);
+                    break;
+                case "drag" when words.Length > 1:
+                    Drag(float.Parse(words[1], CultureInfo.InvariantCulture), Count(2, 10));
                     break;
                 case "key" when words.Length > 1 && Enum.TryParse(words[1], out KeyCode key):
                     Engine.SetKey(key, true);
@@ -88,7 +108,7 @@ namespace Host
                     Show();
                     break;
                 default:
-                    output.WriteLine("Commands: frames N, hold N, tap [X Y], key NAME [N], click NAME, type NAME TEXT, network on|off, show, quit");
+                    output.WriteLine("Commands: frames N, hold N, tap [X Y], drag X [N], key NAME [N], click NAME, type NAME TEXT, network on|off, show, quit");
                     break;
             }
             return !Engine.quit;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -46,6 +47,9 @@ namespace Host
         // The screens that `show` names when they are active.
         public static readonly List<GameObject> screens = new List<GameObject>();
 
+        // The scroll containers' drag events, which `drag` runs on each frame of the move.
+        public static readonly Dictionary<GameObject, UnityEvent> drags = new Dictionary<GameObject, UnityEvent>();
+
         // Build index 0: the loading screen, whose Startup opens the game's scene.
         public static void Loading()
         {
@@ -63,6 +67,7 @@ namespace Host
         public static void Game(string game)
         {
             screens.Clear();
+            drags.Clear();
             var s = new Shared();
             Make.Obj("EventSystem").Add<EventSystem>();
             var music = Make.Obj("Music");
@@ -179,8 +184,8 @@ namespace Host
             var layout = Make.Ui("MenuLayout", t).Add<OrientationUIController>();
             layout.portraitUI = Make.Ui("PortraitScroll", layout.transform);
             layout.landscapeUI = Make.Ui("LandscapeScroll", layout.transform);
-            screen.scrollContainer = layout.portraitUI.Add<RotateObjectByInput>();
-            screen.scrollContainerLandscape = layout.landscapeUI.Add<RotateObjectByInput>();
+            screen.scrollContainer = Scroll(layout.portraitUI);
+            screen.scrollContainerLandscape = Scroll(layout.landscapeUI);
 
             var options = Panel("Options", t, backKey);
             Options(options);
@@ -194,6 +199,15 @@ namespace Host
             OtherGames(games, menuSpecifics);
             Opens("GamesButton", t, games, backKey);
             return screen;
+        }
+
+        // A scroll container whose drag event turns what its RotateObjectByInput points at.
+        static RotateObjectByInput Scroll(GameObject container)
+        {
+            var scroll = container.Add<RotateObjectByInput>();
+            drags[container] = new UnityEvent();
+            drags[container].AddListener(scroll.RotateObject);
+            return scroll;
         }
 
         static void Options(GameObject panel)

@@ -16,6 +16,7 @@ namespace Tests
         [Fact] public void OfflineTheLocalBestScoreStays() => Isolated.Run(Offline);
         [Fact] public void OptionsSoundSettingLinkAndPages() => Isolated.Run(Options);
         [Fact] public void TheBackKeyClosesAScreenReopensTheMenuAndQuits() => Isolated.Run(BackKey);
+        [Fact] public void ADragOnTheMenuTurnsThePuppetAndADragBackTurnsItBack() => Isolated.Run(Drag);
 
         static void Loading()
         {
@@ -105,6 +106,17 @@ namespace Tests
             Assert.False(play.Find<KnightSubgame>().ingameUI.activeSelf);
             play.Do("key Escape");
             Assert.True(Engine.quit);
+        }
+
+        // Knight's menu is landscape: 0.3 of 1920 pixels is 57.6 degrees, the other way round the up axis.
+        static void Drag()
+        {
+            var play = new Play("knight").Menu().Do("drag 0.3");
+            var puppet = Play.Named("Puppet").transform;
+            Assert.Equal(57.6f, Quaternion.Angle(Quaternion.identity, puppet.rotation), 1);
+            Assert.True(puppet.forward.x < 0);
+            play.Do("drag -0.3 5");
+            Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, puppet.rotation), 1);
         }
     }
 }
