@@ -54,7 +54,7 @@ namespace Host
             {
                 Engine.SetPointer(0.5f + dx * i / n, 0.5f);
                 Frames(1);
-                foreach (var drag in Scenes.drags.Where(d => d.Key && d.Key.activeInHierarchy).ToList()) Engine.Guard(drag.Value.Invoke);
+                foreach (var drag in Scenes.drags.Where(d => d.Key && d.Key.activeInHierarchy)) Engine.Guard(drag.Value.Invoke);
             }
             Engine.SetMouse(0, false);
             Frames(1);
