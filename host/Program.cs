@@ -135,13 +135,14 @@ namespace Host
             output.WriteLine("screens: " + string.Join(", ", Scenes.screens.Where(s => s && Shown(s.transform)).Select(s => s.name)));
             foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text != "" && Shown(t)))
                 output.WriteLine("  " + text.name + ": " + text.text);
-            // What the game camera, the scene's only camera, sees, at the viewport point that `tap` aims at.
+            // What the game camera, the scene's only camera, sees, at the viewport point that `tap` aims at:
+            // one whose centre is out of view is named at the nearest point on the screen, still on it.
             var camera = UnityEngine.Object.FindObjectOfType<CameraController>()?.GetComponent<Camera>();
             if (camera != null)
                 foreach (var r in UnityEngine.Object.FindObjectsOfType<Renderer>().Where(r => r.isVisible))
                 {
                     Vector3 at = camera.WorldToViewportPoint(r.transform.position);
-                    output.WriteLine(FormattableString.Invariant($"  {r.name} at {at.x:F2} {at.y:F2}"));
+                    output.WriteLine(FormattableString.Invariant($"  {r.name} at {Mathf.Clamp01(at.x):F2} {Mathf.Clamp01(at.y):F2}"));
                 }
             var subgame = UnityEngine.Object.FindObjectOfType<Subgame>();
             if (subgame != null) output.WriteLine("score: " + subgame.score);

@@ -15,12 +15,14 @@ namespace Tests
             var spawner = play.Find<BombSpawner>();
             Assert.Equal(0, subgame.score);
 
-            // The points at which `show` names the photobombs in view.
+            // The points at which `show` names the photobombs in view, on the screen as they come in.
             string[] InView()
             {
                 int from = play.Log.Length;
                 play.Do("show");
-                return play.Log.Substring(from).Split('\n').Where(l => l.Contains("Photobomb(Clone) at ")).Select(l => l.Split(" at ")[1].Trim()).ToArray();
+                var points = play.Log.Substring(from).Split('\n').Where(l => l.Contains("Photobomb(Clone) at ")).Select(l => l.Split(" at ")[1].Trim()).ToArray();
+                Assert.All(points.SelectMany(p => p.Split(' ')), v => Assert.InRange(float.Parse(v, System.Globalization.CultureInfo.InvariantCulture), 0f, 1f));
+                return points;
             }
 
             // Tap every photobomb away as it shows; a photo with none in it scores by the full bar.
