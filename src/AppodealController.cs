@@ -75,6 +75,7 @@ public class AppodealController : MonoBehaviour, IBannerAdListener, IInterstitia
 		if(Appodeal.isLoaded(Appodeal.REWARDED_VIDEO)) {
 			// Polling continues after show until onRewardedVideoShown cancels it.
 			Appodeal.show (Appodeal.REWARDED_VIDEO);
+			return;
 		}
 		
 		rewardVideoLoadAttempts += 1;

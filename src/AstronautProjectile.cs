@@ -11,9 +11,13 @@ public class AstronautProjectile : MonoBehaviour
 			astronaut = other.gameObject.GetComponentInParent<Astronaut>();
             foreach(ContactPoint collisionPoint in other.contacts)
             {
-                if(!astronaut.isDead) astronaut.Hit(collisionPoint.normal);
+                if(!astronaut.isDead)
+                {
+                    astronaut.Hit(collisionPoint.normal);
+                    // Set at once, so only the first contact point calls Hit.
+                    astronaut.isDead = true;
+                }
             }
-			// Set after the loop so only the first contact point calls Hit.
 			astronaut.isDead = true;
         }
     }

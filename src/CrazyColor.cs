@@ -24,7 +24,7 @@ public class CrazyColor : MonoBehaviour
 	void Update (){
 
 		if(applyEffect){
-			crazyColorSaturation = startHSB.h + ((maxCrazyColorSaturation - startHSB.h) * player.crazinessFactor / maxCrazyColorSaturation);
+			crazyColorSaturation = startHSB.s + ((maxCrazyColorSaturation - startHSB.s) * player.crazinessFactor / maxCrazyColorSaturation);
 
 			// Wraps the hue back to zero once the clamp pins it at exactly 1, so it cycles rather
 			// than sticking.

@@ -99,7 +99,8 @@ public class GameButton : MonoBehaviour
 				Debug.LogWarning (e.Message);
 			}
 
-			if(playstoreShown)
+			// The package manager gives no intent for a game that is not installed.
+			if(playstoreShown || launchIntent == null)
 				Application.OpenURL ("market://details?id=" + identifier);
 			else
 				currentActivity.Call("startActivity",launchIntent);

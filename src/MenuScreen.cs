@@ -191,7 +191,7 @@ public class MenuScreen : MonoBehaviour {
                 highscore = difficulty;
             }
 
-            PlayerPrefs.SetInt("Highscore", highscore);
+            PlayerPrefs.SetInt("Highscore", Mathf.Max(highscore, PlayerPrefs.GetInt("Highscore")));
         }
         else {
             highscore = PlayerPrefs.GetInt("Highscore");

@@ -169,8 +169,7 @@ public class MeteorSpawner : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Destroys spawned objects but keeps them in the list, so later calls also touch destroyed
-	/// references.
+	/// Destroys spawned objects and empties the list.
 	/// </summary>
 	public void Reset()
 	{
@@ -178,5 +177,6 @@ public class MeteorSpawner : MonoBehaviour
 		{
 			Destroy(obj);
 		}
+		spawnedObjects.Clear();
 	}
 }

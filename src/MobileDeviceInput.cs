@@ -15,7 +15,7 @@ public class MobileDeviceInput : MonoBehaviour {
 
 	/// <summary>
 	/// Back key: opens the menu when it is hidden. Otherwise it closes the registered submenu, and
-	/// with nothing registered it quits.
+	/// with no registered submenu open it quits.
 	/// </summary>
 	private void Update () {
 		if (Input.GetKeyDown(KeyCode.Escape)) {
@@ -27,7 +27,7 @@ public class MobileDeviceInput : MonoBehaviour {
                 currentOpenMenu.SetActive(false);
 				currentOpenMenu = null;
 			}
-			else if (currentOpenMenu == null) {
+			else {
 				currentOpenMenu = null;
 				Application.Quit();
 			}

@@ -158,10 +158,10 @@ public class PiggycornSpawner : MonoBehaviour {
     }
 
     public void Reset() {
-        // The list is never cleared, so it keeps references to objects already destroyed.
         foreach (GameObject spawnedObject in spawnedObjects) {
             Destroy(spawnedObject);
         }
+        spawnedObjects.Clear();
     }
 
 

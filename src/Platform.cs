@@ -18,7 +18,7 @@ public class Platform : MonoBehaviour {
     private ObjectSpawner objectSpawner;
 
     /// <summary>
-    /// Static, so it is shared by every Platform and is never emptied when they are destroyed.
+    /// Static, so it is shared by every Platform; a destroyed one takes itself out.
     /// </summary>
     private static List<Platform> platforms = new List<Platform>();
     private Platform rightPlatform {
@@ -43,6 +43,10 @@ public class Platform : MonoBehaviour {
         visualRenderer = GetComponentInChildren<Renderer>();
         objectSpawner = GetComponent<ObjectSpawner>();
         platforms.Add(this);
+    }
+
+    private void OnDestroy() {
+        platforms.Remove(this);
     }
 
     private void Update() {

@@ -26,10 +26,11 @@ public class Reward : MonoBehaviour {
 
 	/// <summary>
 	/// The first enable shows the score and fires after 0.1 s. An enable while that is still
-	/// pending fires at once.
+	/// pending fires at once instead.
 	/// </summary>
 	private void OnEnable () {
         if (rewardPending) {
+            CancelInvoke("FireReward");
             FireReward();
         }
         else {

@@ -49,7 +49,7 @@ public class ScrollScreens : MonoBehaviour
         }
 
         // The screens are resized when the container size changes, such as on rotation, to keep
-        // each page container-sized.
+        // each page container-sized and the shown page in view.
         if (container.rect.size != lastSize)
         {
             ResizeScreens();
@@ -65,6 +65,7 @@ public class ScrollScreens : MonoBehaviour
             screen.GetComponent<LayoutElement>().minHeight = container.rect.size.y;
         }
         lastSize = container.rect.size;
+        targetPosition.x = -currentScreen * container.rect.size.x;
     }
 
     public void SwitchScreen(int direction)

@@ -73,12 +73,12 @@ public class Selfiegirl : Player {
             timerBar.color = lerpedColor;
         }
 
-        // This check runs every frame once the bar is empty, so EndGame may be called again.
-        // Subgame.EndGame ignores calls when no game is running.
-        if(timerBar.fillAmount <= 0f)
+        // The round ends once when the bar empties; the bar then stays still until the next photo.
+        if(firstSelfieMade && timerBar.fillAmount <= 0f)
         {
             mySubgame.audioController.StopAllSounds();
             mySubgame.EndGame();
+            firstSelfieMade = false;
         }
 	}
 
@@ -142,6 +142,7 @@ public class Selfiegirl : Player {
                 {
                     mySubgame.audioController.StopAllSounds();
                     mySubgame.EndGame();
+                    firstSelfieMade = false;
                 }
 
                 scorePerPicture = 0;

@@ -52,7 +52,7 @@ public class Socket : MonoBehaviour {
 		}
 
 		if (level >= 1) {
-            if (currentObject == null) {
+            if (currentObject == null && trophyPrefab != null) {
                 UpdateItem(level);
             }
 

@@ -49,6 +49,7 @@ public class Subgame : MonoBehaviour
     private AudioSource musicSource;
     private GameObject menu;
     private float lastTimeUpload;
+    private Coroutine instructionsFade;
 
     public virtual void Awake()
     {
@@ -276,7 +277,7 @@ public class Subgame : MonoBehaviour
             // Playing the intro clip chains to the looped main clip through a coroutine.
             if(musicSource.clip == introMusicClip)
             {
-                StartCoroutine(PlayMainMusic());
+                StartCoroutine("PlayMainMusic");
             }
             else
             {
@@ -285,6 +286,7 @@ public class Subgame : MonoBehaviour
         }
         else
         {
+            StopCoroutine("PlayMainMusic");
             musicSource.Stop();
         }
     }
@@ -306,16 +308,16 @@ public class Subgame : MonoBehaviour
     {
         if(instructions != null)
         {
+            // An earlier fade is stopped, so it can't hide what is shown now.
+            if(instructionsFade != null)
+                StopCoroutine(instructionsFade);
             if(showInstructions)
             {
                 instructions.alpha = 1f;
             }
             else
             {
-                // The string overload only stops coroutines started by name. This one is started
-                // by IEnumerator, so earlier fades keep running.
-                StopCoroutine("FadeInstructions");
-                StartCoroutine(FadeInstructions(0f, speed));
+                instructionsFade = StartCoroutine(FadeInstructions(0f, speed));
             }
         }
     }

@@ -71,9 +71,9 @@ public class UIShake : MonoBehaviour
             yield return null;
         }
 
-        // This eases back only while both the rotation and the scale are still away from rest. The
-        // lines after the loop snap both to rest in any case.
-        while (!Mathf.Approximately(0f, Quaternion.Angle(transform.rotation, initRotation)) && transform.localScale != initScale)
+        // This eases back while the rotation or the scale is still away from rest. The lines after
+        // the loop snap both to rest in any case.
+        while (!Mathf.Approximately(0f, Quaternion.Angle(transform.rotation, initRotation)) || transform.localScale != initScale)
         {
             Quaternion newRotation = Quaternion.Slerp(transform.rotation, initRotation, Time.deltaTime * speed * 2f);
             transform.rotation = newRotation;

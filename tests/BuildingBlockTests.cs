@@ -36,14 +36,19 @@ namespace Tests
         {
             var platforms = new List<Platform>();
             Transform runner = null, cam = null;
+            GameObject stone = null;
             Engine.Build(() =>
             {
                 cam = Obj("Camera").AddComponent<Camera>().transform;
                 runner = Obj("Player").AddComponent<Player>().transform;
-                var stone = Engine.Asset(Obj("Stone"));
+                stone = Engine.Asset(Obj("Stone"));
+            });
+            // Three platforms from x on, as a scene (re)load places them.
+            void Place(float from) => Engine.Build(() =>
+            {
                 foreach (var x in new[] { 0f, 8f, 16f })
                 {
-                    var p = Obj("Platform", x);
+                    var p = Obj("Platform", from + x);
                     p.AddComponent<BoxCollider>();
                     p.AddComponent<MeshRenderer>();
                     var spawner = p.AddComponent<ObjectSpawner>();
@@ -52,30 +57,43 @@ namespace Tests
                     platforms.Add(p.AddComponent<Platform>());
                 }
             });
+            Place(0);
             float Left(Platform p) => p.transform.position.x - p.transform.localScale.x / 2;
             float Right(Platform p) => p.transform.position.x + p.transform.localScale.x / 2;
 
             // The player runs right with the camera; each platform that moves goes past the rightmost
-            // one, and a gap wider than 4 gets a stone in its middle.
-            int wide = 0;
-            for (int f = 0; f < 300; f++)
+            // one, and a gap wider than 4 gets a stone in its middle. Then the platforms are loaded
+            // again and the player starts over.
+            for (int load = 0; load < 2; load++)
             {
-                var before = platforms.Select(p => p.transform.position.x).ToArray();
-                runner.position += Vector3.right * 0.5f;
-                cam.position = runner.position + new Vector3(0, 0, -10);
-                Frames(1);
-                foreach (var p in platforms.Where((p, i) => p.transform.position.x != before[i]))
+                if (load == 1)
                 {
-                    float gap = Left(p) - platforms.Where(o => o != p).Max(Right);
-                    Assert.InRange(gap, 1, 8);
-                    Assert.InRange(p.transform.localScale.x, 2, 5);
-                    if (gap <= 4) continue;
-                    wide++;
-                    var stones = Object.FindObjectsOfType<Transform>().Where(t => t.name == "Stone(Clone)");
-                    Assert.Contains(stones, t => Mathf.Abs(t.position.x - (Left(p) - gap / 2)) < 0.01f);
+                    foreach (var p in platforms) Object.Destroy(p.gameObject);
+                    Frames(1);
+                    platforms.Clear();
+                    runner.position = Vector3.zero;
+                    Place(0);
                 }
+                int wide = 0;
+                for (int f = 0; f < 300; f++)
+                {
+                    var before = platforms.Select(p => p.transform.position.x).ToArray();
+                    runner.position += Vector3.right * 0.5f;
+                    cam.position = runner.position + new Vector3(0, 0, -10);
+                    Frames(1);
+                    foreach (var p in platforms.Where((p, i) => p.transform.position.x != before[i]))
+                    {
+                        float gap = Left(p) - platforms.Where(o => o != p).Max(Right);
+                        Assert.InRange(gap, 1, 8);
+                        Assert.InRange(p.transform.localScale.x, 2, 5);
+                        if (gap <= 4) continue;
+                        wide++;
+                        var stones = Object.FindObjectsOfType<Transform>().Where(t => t.name == "Stone(Clone)");
+                        Assert.Contains(stones, t => Mathf.Abs(t.position.x - (Left(p) - gap / 2)) < 0.01f);
+                    }
+                }
+                Assert.True(wide > platforms.Count, "each platform has moved past a wide gap more than once");
             }
-            Assert.True(wide > platforms.Count, "each platform has moved past a wide gap more than once");
         }
 
         static void Input()

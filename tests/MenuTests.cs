@@ -14,6 +14,7 @@ namespace Tests
         [Fact] public void IntroLogosThenTheBestScoreFromPlayFabThenMusic() => Isolated.Run(Intro);
         [Fact] public void ALogoSkippedAsItFadesInPlaysItsSoundAtItsVolume() => Isolated.Run(SkippedLogoSound);
         [Fact] public void OfflineTheLocalBestScoreStays() => Isolated.Run(Offline);
+        [Fact] public void ALowerBestOnPlayFabLeavesTheLocalBest() => Isolated.Run(LowerOnline);
         [Fact] public void OptionsSoundSettingLinkAndPages() => Isolated.Run(Options);
         [Fact] public void TheBackKeyClosesAScreenReopensTheMenuAndQuits() => Isolated.Run(BackKey);
         [Fact] public void ADragOnTheMenuTurnsThePuppetAndADragBackTurnsItBack() => Isolated.Run(Drag);
@@ -70,6 +71,15 @@ namespace Tests
             Assert.Equal("7", play.Find<MenuScreen>().highscoreOutput.text);
         }
 
+        static void LowerOnline()
+        {
+            PlayerPrefs.SetInt("Highscore", 80);
+            var play = new Play("knight").Do("frames 10");
+            PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = new() { ["knight_highscore"] = "0" } }, null, null);
+            play.Menu().Do("frames 400");
+            Assert.Equal(80, PlayerPrefs.GetInt("Highscore"));
+        }
+
         static void Options()
         {
             var play = new Play("knight").Menu().Do("click OptionsButton", "click Sound");
@@ -95,6 +105,9 @@ namespace Tests
             play.Do("click Previous", "frames 30");
             Assert.Equal(-800f, pages.container.anchoredPosition.x);
             Assert.True(pages.nextButton.gameObject.activeSelf && pages.prevButton.gameObject.activeSelf);
+            pages.container.sizeDelta = new Vector2(1200, 800);
+            play.Do("frames 30");
+            Assert.Equal(-1200f, pages.container.anchoredPosition.x);
         }
 
         static void BackKey()

@@ -33,6 +33,13 @@ namespace Tests
             Assert.True(trophy.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Highlight"));
             play.Do("frames 40");
             Assert.False(trophy.GetComponent<Animator>().enabled);
+
+            // A socket with no trophy prefab still keeps the level.
+            play.Find<Socket>().trophyPrefab = null;
+            Object.Destroy(crown.gameObject);
+            play.Do("frames 1");
+            trophy.unlockedMinigames = 4;
+            Assert.Equal(2, PlayerPrefs.GetInt("TrophyLevel"));
         }
 
         static void Offline()

@@ -30,9 +30,8 @@ namespace UnityEngine
                 return Make<T>("packageManager", null);
             if (kind == "packageManager" && methodName == "getLaunchIntentForPackage" && args.Length == 1 && args[0] is string id)
             {
-                if (id != Application.bundleIdentifier && !installedPackages.Contains(id))
-                    throw new Exception("Package " + id + " is not installed");
-                return Make<T>("intent", id);
+                // As on Android, a package that is not installed has no launch intent.
+                return id != Application.bundleIdentifier && !installedPackages.Contains(id) ? default : Make<T>("intent", id);
             }
             throw Unknown(methodName);
         }

@@ -44,6 +44,10 @@ namespace Tests
             play.Do("frames 300");
             Assert.True(subgame.endScreen.activeSelf);
             Assert.Equal((5 - inView).ToString(), subgame.currentScoreOutput.text);
+
+            // The end screen's sounds play after the round.
+            play.Do("click RewardButton", "frames 1");
+            Assert.Contains(play.Find<AudioController>().GetComponentsInChildren<AudioSource>(), s => s.clip.name == "menu-click" && s.isPlaying);
         }
     }
 }
