@@ -43,12 +43,12 @@ namespace Tests
                 runner = Obj("Player").AddComponent<Player>().transform;
                 stone = Engine.Asset(Obj("Stone"));
             });
-            // Three platforms from x on, as a scene (re)load places them.
-            void Place(float from) => Engine.Build(() =>
+            // Three platforms, as a scene (re)load places them.
+            void Place() => Engine.Build(() =>
             {
                 foreach (var x in new[] { 0f, 8f, 16f })
                 {
-                    var p = Obj("Platform", from + x);
+                    var p = Obj("Platform", x);
                     p.AddComponent<BoxCollider>();
                     p.AddComponent<MeshRenderer>();
                     var spawner = p.AddComponent<ObjectSpawner>();
@@ -57,7 +57,7 @@ namespace Tests
                     platforms.Add(p.AddComponent<Platform>());
                 }
             });
-            Place(0);
+            Place();
             float Left(Platform p) => p.transform.position.x - p.transform.localScale.x / 2;
             float Right(Platform p) => p.transform.position.x + p.transform.localScale.x / 2;
 
@@ -72,7 +72,7 @@ namespace Tests
                     Frames(1);
                     platforms.Clear();
                     runner.position = Vector3.zero;
-                    Place(0);
+                    Place();
                 }
                 int wide = 0;
                 for (int f = 0; f < 300; f++)
